@@ -568,10 +568,9 @@ namespace ValroVo.CustomLogic
 
         public void Func____e3656fe0_8960_4844_863e_1ac1249b49ec(ILogicalUnit sender)
         {
-            double minutesAngle = (double)((ScriptVar)((ScriptVar)ViewerTagManager.GetTagProperty("MINUTE;0", true).ValueScript) * (ScriptVar)6D);
-            double interAngle = (double)((ScriptVar)((ScriptVar)ViewerTagManager.GetTagProperty("HOUR;0", true).ValueScript) * (ScriptVar)30D);
-            double hoursAngle = (double)((ScriptVar)interAngle + ((ScriptVar)((ScriptVar)ViewerTagManager.GetTagProperty("MINUTE;0", true).ValueScript) * (ScriptVar)0.5D));
-            double secAngle = (((double)((ScriptVar)((ScriptVar)ViewerTagManager.GetTagProperty("SECOND;0", true).ValueScript) * (ScriptVar)6D) - 36));
+            double minutesAngle = (double)((ScriptVar)ViewerTagManager.GetTagProperty("MINUTE;0", true).ValueScript * (ScriptVar)6D);
+            double hoursAngle = (double)(((ScriptVar)ViewerTagManager.GetTagProperty("HOUR;0", true).ValueScript * (ScriptVar)30D) + ((ScriptVar)ViewerTagManager.GetTagProperty("MINUTE;0", true).ValueScript * (ScriptVar)0.5D));
+            double secAngle = (double)((ScriptVar)ViewerTagManager.GetTagProperty("SECOND;0", true).ValueScript * (ScriptVar)6D) - 36;
             ((Graphics.Objects.ScriptObjects.IAbstractGObjectRotatable)(this.imSec)).Angle = secAngle;
             ((Graphics.Objects.ScriptObjects.IAbstractGObjectRotatable)(this.imMin)).Angle = minutesAngle;
             ((Graphics.Objects.ScriptObjects.IAbstractGObjectRotatable)(this.imHour)).Angle = hoursAngle;
