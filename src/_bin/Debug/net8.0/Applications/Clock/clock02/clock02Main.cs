@@ -414,7 +414,7 @@ namespace ValroVo.CustomLogic
                     exprParts = screenTagExpr.Split('.');
                 }
 
-                string val = getScreenTag(exprParts[0].Replace('#'.ToString(), ""))._Name.Split('/').Last();
+                string val = getScreenTag(exprParts[0].Replace("#", ""))._Name.Split('/').Last();
                 if (exprParts.Length > 1)
                 {
                     for (int i = 1; i < exprParts.Length; i++)
@@ -595,7 +595,7 @@ namespace ValroVo.CustomLogic
         {
             return new ITagProperty[] {};
         }
-            public object Func____43fb8f38_ce38_4d89_9b93_5953d7da98d0(ITagProperty[] Dynamic_Tag_Var_For_Script)
+        public object Func____43fb8f38_ce38_4d89_9b93_5953d7da98d0(ITagProperty[] Dynamic_Tag_Var_For_Script)
         {
             return (Dynamic_Tag_Var_For_Script[0].ValueScript);
         }
