@@ -400,9 +400,6 @@ namespace ValroVo.CustomLogic
 
             return null;
         }
-        #endregion
-
-        #region IScreenTagResolver implementation#2
 
         public object getScreenTagValue(string screenTagExpr)
         {
